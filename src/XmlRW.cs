@@ -1,0 +1,252 @@
+using System.Windows.Forms;
+using System.Xml;
+using System.IO;
+
+public class XmlRW
+{
+    private string configPath;
+
+    public XmlRW()
+    {
+        this.configPath = Application.StartupPath + @"\X_config.xml";
+    }
+
+    public void DeleteNode(string FileName, string UserName)
+    {
+        XmlDocument xmlDocument = new XmlDocument();
+        xmlDocument.Load(FileName);
+        XmlNodeList list = xmlDocument.SelectNodes("//UserName");
+        if (list != null)
+        {
+            foreach (XmlNode node in list)
+            {
+                if (node.InnerXml == UserName)
+                {
+                    node.ParentNode.ParentNode.RemoveChild(node.ParentNode);
+                }
+            }
+        }
+        xmlDocument.Save(FileName);
+    }
+
+    public bool UpdateUserPassword(string FileName, string UserName, string UserPassword)
+    {
+        XmlDocument xmlDocument = new XmlDocument();
+        xmlDocument.Load(FileName);
+        bool flag = false;
+        XmlNodeList list = xmlDocument.SelectNodes("//User");
+        if (list != null)
+        {
+            foreach (XmlNode node in list)
+            {
+                if (node.SelectSingleNode("UserName").InnerText == UserName)
+                {
+                    node.SelectSingleNode("UserPwd").InnerText = UserPassword;
+                    flag = true;
+                }
+            }
+        }
+        xmlDocument.Save(FileName);
+        return flag;
+    }
+
+    public bool ChangeUserPassword(string FileName, string UserName, string UserPassword)
+    {
+        XmlDocument xmlDocument = new XmlDocument();
+        xmlDocument.Load(FileName);
+        bool flag = false;
+        XmlNodeList list = xmlDocument.SelectNodes("//User");
+        if (list != null)
+        {
+            foreach (XmlNode node in list)
+            {
+                if (node.SelectSingleNode("UserName").InnerText == UserName)
+                {
+                    node.SelectSingleNode("UserPwd").InnerText = UserPassword;
+                    flag = true;
+                }
+            }
+        }
+        xmlDocument.Save(FileName);
+        return flag;
+    }
+
+    public string ReadUsers(string FileName)
+    {
+        string str = "";
+        XmlDocument xmlDocument = new XmlDocument();
+        xmlDocument.Load(FileName);
+        XmlNodeList nodeList = xmlDocument.SelectNodes("//User");
+        if (nodeList != null)
+        {
+            foreach (XmlNode node in nodeList)
+            {
+                str = str + node.SelectSingleNode("UserName").InnerText + "|" + node.SelectSingleNode("UserPwd").InnerText + "|,";
+            }
+        }
+        return str;
+    }
+
+    public string read1(string FileName)
+    {
+        string str = "";
+        XmlDocument xmlDocument = new XmlDocument();
+        xmlDocument.Load(FileName);
+        XmlNode ns = xmlDocument.SelectSingleNode("Update");
+        foreach (XmlNode node in ns)
+        {
+            foreach (XmlNode node2 in node)
+            {
+                if (node2.Name == "Verson")
+                {
+                    str = node2.InnerText;
+                }
+                if (node2.Name == "DownLoad")
+                {
+                    str = str + "|" + node2.InnerText;
+                }
+            }
+        }
+        return str;
+    }
+    public string read2(string FileName, string keyname)
+    {
+        string str = "";
+        XmlDocument xmlDocument = new XmlDocument();
+        xmlDocument.Load(FileName);
+        XmlNodeList nodeList = xmlDocument.SelectNodes("//User");
+        if (nodeList != null)
+        {
+            foreach (XmlNode node in nodeList)
+            {
+                if (keyname == node.SelectSingleNode("UserName").InnerText)
+                {
+                    str = str + node.SelectSingleNode("UserPwd").InnerText + "|" ;
+                }
+                
+            }
+        }
+        return str;
+    }
+    public string read3(string FileName , string UserName)
+    {
+        string str = "";
+        XmlDocument xmlDocument = new XmlDocument();
+        xmlDocument.Load(FileName);
+        XmlNodeList nodeList = xmlDocument.SelectNodes("//User");
+        if (nodeList != null)
+        {
+            foreach (XmlNode node in nodeList)
+            {
+                if (node.SelectSingleNode("UserName").InnerText == UserName)
+                {
+                    try
+                    {
+                        str = node.SelectSingleNode("w1").InnerText + "|" +
+                       node.SelectSingleNode("w2").InnerText + "|" +
+                       node.SelectSingleNode("w3").InnerText + "|" +
+                       node.SelectSingleNode("w4").InnerText + "|" +
+                       node.SelectSingleNode("w5").InnerText + "|" +
+                       node.SelectSingleNode("shouhuo").InnerText + "|" +
+                       node.SelectSingleNode("saomiao").InnerText + "|" +
+                       node.SelectSingleNode("chushou").InnerText + "|" +
+                       node.SelectSingleNode("goumai").InnerText + "|" +
+                       node.SelectSingleNode("yaoqing").InnerText + "|" +
+                       node.SelectSingleNode("zhengzhan").InnerText + "|" +
+                       node.SelectSingleNode("jhui").InnerText + "|" +
+                       node.SelectSingleNode("jlv").InnerText + "|" +
+                       node.SelectSingleNode("jlan").InnerText + "|" +
+                       node.SelectSingleNode("jzi").InnerText + "|" +
+                       node.SelectSingleNode("jcheng").InnerText + "|" +
+                       node.SelectSingleNode("ghui").InnerText + "|" +
+                       node.SelectSingleNode("glv").InnerText + "|" +
+                       node.SelectSingleNode("glan").InnerText + "|" +
+                       node.SelectSingleNode("gzi").InnerText + "|" +
+                       node.SelectSingleNode("gcheng").InnerText + "|" +
+                       node.SelectSingleNode("bu").InnerText + "|" +
+                       node.SelectSingleNode("gong").InnerText + "|" +
+                       node.SelectSingleNode("qi").InnerText + "|" +
+                       node.SelectSingleNode("che").InnerText + "|" +
+                       node.SelectSingleNode("shi").InnerText + "|" +
+                       node.SelectSingleNode("jineng").InnerText + "|" +
+                       node.SelectSingleNode("zhuangbei").InnerText + "|" +
+                       node.SelectSingleNode("baoshi").InnerText + "|" +
+                       node.SelectSingleNode("shengwang").InnerText + "|" +
+                       node.SelectSingleNode("daoju").InnerText + "|" +
+                       node.SelectSingleNode("lueduo").InnerText + "|" +
+                       node.SelectSingleNode("zhui").InnerText + "|" +
+                       node.SelectSingleNode("fang").InnerText + "|" +
+                       node.SelectSingleNode("heng").InnerText + "|" +
+                       node.SelectSingleNode("xuan").InnerText + "|" +
+                       node.SelectSingleNode("he").InnerText + "|" +
+                       node.SelectSingleNode("an").InnerText + "|" +
+                       node.SelectSingleNode("yan").InnerText + "|" +
+                       node.SelectSingleNode("gou").InnerText + "|" +
+                       node.SelectSingleNode("feng").InnerText + "|" +
+                       node.SelectSingleNode("yu").InnerText + "|" +
+                       node.SelectSingleNode("bi").InnerText + "|" +
+                       node.SelectSingleNode("bo").InnerText + "|" +
+                       node.SelectSingleNode("dan").InnerText + "|" +
+                       node.SelectSingleNode("hang").InnerText + "|" +
+                       node.SelectSingleNode("quan").InnerText + "|" +
+                       node.SelectSingleNode("buylv").InnerText + "|" +
+                       node.SelectSingleNode("shaoji").InnerText + "|" +
+                       node.SelectSingleNode("islueduo").InnerText + "|" +
+                       node.SelectSingleNode("ziyuan").InnerText + "|" +
+                       node.SelectSingleNode("jumin").InnerText + "|" +
+                       node.SelectSingleNode("zhaorou").InnerText + "|" +
+                       node.SelectSingleNode("chengchiid").InnerText + "|" +
+                       node.SelectSingleNode("lmbi").InnerText;
+                    }
+                    catch
+                    {
+                        File.Delete(configPath);
+                    }
+
+                    
+                }
+            }
+        }
+        return str;
+    }
+
+    public string WriteUpdateInfo(string FileName,string text,string text1)
+    {
+        XmlDocument xmlDocument = new XmlDocument();
+        xmlDocument.Load(FileName);
+        XmlNode ns = xmlDocument.SelectSingleNode("Update");
+        foreach (XmlNode node in ns)
+        {
+            foreach (XmlNode node2 in node)
+            {
+                if (node2.Name == "Verson")
+                {
+                    node2.InnerText = text;
+                }
+                if (node2.Name == "DownLoad")
+                {
+                    node2.InnerText = text1;
+                }
+            }
+        }
+        xmlDocument.Save(FileName);
+        return "";
+    }
+
+    public void WriteXML(string FileName, string UserName, string UserPassword)
+    {
+        XmlDocument xmlDocument = new XmlDocument();
+        xmlDocument.Load(FileName);
+        XmlElement newChild = xmlDocument.CreateElement("UserName");
+        XmlNode node = xmlDocument.CreateTextNode(UserName);
+        XmlElement element2 = xmlDocument.CreateElement("UserPwd");
+        XmlNode node2 = xmlDocument.CreateTextNode(UserPassword);
+        XmlNode node3 = xmlDocument.CreateNode("element", "User", "");
+        node3.AppendChild(newChild);
+        node3.LastChild.AppendChild(node);
+        node3.AppendChild(element2);
+        node3.LastChild.AppendChild(node2);
+        xmlDocument.DocumentElement.AppendChild(node3);
+        xmlDocument.Save(FileName);
+    }
+}
