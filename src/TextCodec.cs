@@ -258,7 +258,7 @@ internal class TextCodec
                     break;
 
                 case "6":
-                    str += "5";
+                    str += "3";
                     break;
 
                 case "7":
