@@ -30,8 +30,7 @@ internal sealed class LocalSite : IDisposable
                     string url = context.Request.Url.PathAndQuery;
                     lock (this.Requests) this.Requests.Add(url);
                     byte[] body = answer(url);
-                    if (body == null) context.Response.StatusCode = 404;
-                    else context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.OutputStream.Write(body, 0, body.Length);
                     context.Response.Close();
                 }
             }
