@@ -8,7 +8,7 @@ using System.Threading;
 internal sealed class LocalSite : IDisposable
 {
     private readonly HttpListener listener = new HttpListener();
-    public readonly List<string> Requests = new List<string>();
+    private readonly List<string> Requests = new List<string>();
     public readonly string Proxy;
 
     public LocalSite(Func<string, byte[]> answer)
