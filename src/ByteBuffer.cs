@@ -102,26 +102,38 @@ internal class ByteBuffer
         this.position = 0;
     }
 
+    private void Grow(int count)
+    {
+        if ((this.length + count) > this.buffer.Length)
+        {
+            System.Array.Resize(ref this.buffer, System.Math.Max(this.buffer.Length * 2, this.length + count));
+        }
+    }
+
     public void WriteByte(byte value)
     {
+        this.Grow(1);
         this.buffer[this.length] = value;
         this.length++;
     }
 
     public void WriteBytes(byte[] data)
     {
+        this.Grow(data.Length);
         data.CopyTo(this.buffer, this.length);
         this.length += data.Length;
     }
 
     public void WriteUInt16(ushort value)
     {
+        this.Grow(2);
         this.buffer[this.length++] = (byte)(((value & 0xff00) >> 8) & 0xff);
         this.buffer[this.length++] = (byte)(value & 0xff);
     }
 
     public void WriteUInt32(uint value)
     {
+        this.Grow(4);
         this.buffer[this.length++] = (byte)(((value & 0xff000000L) >> 0x18) & 0xff);
         this.buffer[this.length++] = (byte)(((value & 0xff0000) >> 0x10) & 0xff);
         this.buffer[this.length++] = (byte)(((value & 0xff00) >> 8) & 0xff);
@@ -130,6 +142,7 @@ internal class ByteBuffer
 
     public void WriteInt64(long value)
     {
+        this.Grow(4);
         this.buffer[this.length++] = (byte)(((value & -16777216L) >> 0x18) & 0xff);
         this.buffer[this.length++] = (byte)(((value & 16711680L) >> 0x10) & 0xff);
         this.buffer[this.length++] = (byte)(((value & 65280L) >> 8) & 0xff);

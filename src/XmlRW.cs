@@ -1,6 +1,8 @@
 using System.Windows.Forms;
 using System.Xml;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 
 public class XmlRW
 {
@@ -9,6 +11,24 @@ public class XmlRW
     public XmlRW()
     {
         this.configPath = Application.StartupPath + @"\X_config.xml";
+    }
+
+    // Passwords are kept encrypted for the current Windows user; one saved in plain text before that still reads.
+    private static string Protect(string password)
+    {
+        return System.Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(password), null, DataProtectionScope.CurrentUser));
+    }
+
+    private static string Unprotect(string stored)
+    {
+        try
+        {
+            return Encoding.UTF8.GetString(ProtectedData.Unprotect(System.Convert.FromBase64String(stored), null, DataProtectionScope.CurrentUser));
+        }
+        catch
+        {
+            return stored;
+        }
     }
 
     public void DeleteNode(string FileName, string UserName)
@@ -41,7 +61,7 @@ public class XmlRW
             {
                 if (node.SelectSingleNode("UserName").InnerText == UserName)
                 {
-                    node.SelectSingleNode("UserPwd").InnerText = UserPassword;
+                    node.SelectSingleNode("UserPwd").InnerText = Protect(UserPassword);
                     flag = true;
                 }
             }
@@ -62,7 +82,7 @@ public class XmlRW
             {
                 if (node.SelectSingleNode("UserName").InnerText == UserName)
                 {
-                    node.SelectSingleNode("UserPwd").InnerText = UserPassword;
+                    node.SelectSingleNode("UserPwd").InnerText = Protect(UserPassword);
                     flag = true;
                 }
             }
@@ -81,7 +101,7 @@ public class XmlRW
         {
             foreach (XmlNode node in nodeList)
             {
-                str = str + node.SelectSingleNode("UserName").InnerText + "|" + node.SelectSingleNode("UserPwd").InnerText + "|,";
+                str = str + node.SelectSingleNode("UserName").InnerText + "|" + Unprotect(node.SelectSingleNode("UserPwd").InnerText) + "|,";
             }
         }
         return str;
@@ -121,7 +141,7 @@ public class XmlRW
             {
                 if (keyname == node.SelectSingleNode("UserName").InnerText)
                 {
-                    str = str + node.SelectSingleNode("UserPwd").InnerText + "|" ;
+                    str = str + Unprotect(node.SelectSingleNode("UserPwd").InnerText) + "|" ;
                 }
                 
             }
@@ -240,7 +260,7 @@ public class XmlRW
         XmlElement newChild = xmlDocument.CreateElement("UserName");
         XmlNode node = xmlDocument.CreateTextNode(UserName);
         XmlElement element2 = xmlDocument.CreateElement("UserPwd");
-        XmlNode node2 = xmlDocument.CreateTextNode(UserPassword);
+        XmlNode node2 = xmlDocument.CreateTextNode(Protect(UserPassword));
         XmlNode node3 = xmlDocument.CreateNode("element", "User", "");
         node3.AppendChild(newChild);
         node3.LastChild.AppendChild(node);

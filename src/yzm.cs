@@ -73,7 +73,10 @@ public class yzm : Form
 
     public void ShowCaptchaImage()
     {
-        this.pictureBox1.Image = System.Drawing.Image.FromStream(LoginQQ.s);
+        using (System.Drawing.Image image = System.Drawing.Image.FromStream(LoginQQ.s))
+        {
+            this.pictureBox1.Image = new Bitmap(image);
+        }
         LoginQQ.s.Close();
     }
 
@@ -119,7 +122,10 @@ public class yzm : Form
 
     private void yzm_Load(object sender, EventArgs e)
     {
-        this.pictureBox1.Image = System.Drawing.Image.FromStream(LoginQQ.s);
+        using (System.Drawing.Image image = System.Drawing.Image.FromStream(LoginQQ.s))
+        {
+            this.pictureBox1.Image = new Bitmap(image);
+        }
         LoginQQ.s.Close();
     }
 }

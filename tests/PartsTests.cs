@@ -25,6 +25,8 @@ public class PartsTests
         xml.WriteXML(path, "10003", "c");
         Assert.Equal("10001|a|,10002|b|,10003|c|,", xml.ReadUsers(path));
         Assert.Equal("b|", xml.read2(path, "10002"));
+        Assert.DoesNotContain("<UserPwd>b</UserPwd>", File.ReadAllText(path));
+        Assert.Equal("old|", xml.read2(NewFile("<Users><User><UserName>10000</UserName><UserPwd>old</UserPwd></User></Users>"), "10000"));
         Assert.True(xml.ChangeUserPassword(path, "10002", "x"));
         Assert.True(xml.UpdateUserPassword(path, "10003", "y"));
         Assert.False(xml.ChangeUserPassword(path, "99999", "z"));
@@ -101,6 +103,10 @@ public class PartsTests
         Assert.Equal(0x08090A0BL, buffer.ReadInt64());
         Assert.Equal(11, buffer.GetPosition());
         Assert.Equal(new byte[] { 12, 13 }, buffer.ReadBytes(2));
+        ByteBuffer big = new ByteBuffer(new byte[0x400]);
+        big.WriteBytes(new byte[] { 14 });
+        big.WriteUInt32(0x0F101112);
+        Assert.Equal(new byte[] { 0, 14, 15, 16, 17, 18 }, big.ToArray().Skip(0x3FF));
     }
 
     [Fact]

@@ -14,11 +14,13 @@ namespace WindowsFormsApplication1
             try
             {
                 System.Net.WebRequest wReq = System.Net.WebRequest.Create(Url);
-                System.Net.WebResponse wResp = wReq.GetResponse();
-                System.IO.Stream s = wResp.GetResponseStream();
+                using (System.Net.WebResponse wResp = wReq.GetResponse())
+                {
+                    System.IO.Stream s = wResp.GetResponseStream();
 
-                System.IO.StreamReader sr = new System.IO.StreamReader(s, System.Text.Encoding.UTF8);
-                return sr.ReadToEnd();
+                    System.IO.StreamReader sr = new System.IO.StreamReader(s, System.Text.Encoding.UTF8);
+                    return sr.ReadToEnd();
+                }
             }
             catch
             {
