@@ -107,29 +107,29 @@ public class XmlRW
         return str;
     }
 
-    public string read1(string FileName)
+    public string ReadUpdateInfo(string FileName)
     {
         string str = "";
         XmlDocument xmlDocument = new XmlDocument();
         xmlDocument.Load(FileName);
-        XmlNode ns = xmlDocument.SelectSingleNode("Update");
-        foreach (XmlNode node in ns)
+        XmlNode update = xmlDocument.SelectSingleNode("Update");
+        foreach (XmlNode entry in update)
         {
-            foreach (XmlNode node2 in node)
+            foreach (XmlNode field in entry)
             {
-                if (node2.Name == "Verson")
+                if (field.Name == "Verson")
                 {
-                    str = node2.InnerText;
+                    str = field.InnerText;
                 }
-                if (node2.Name == "DownLoad")
+                if (field.Name == "DownLoad")
                 {
-                    str = str + "|" + node2.InnerText;
+                    str = str + "|" + field.InnerText;
                 }
             }
         }
         return str;
     }
-    public string read2(string FileName, string keyname)
+    public string ReadPasswords(string FileName, string UserName)
     {
         string str = "";
         XmlDocument xmlDocument = new XmlDocument();
@@ -139,7 +139,7 @@ public class XmlRW
         {
             foreach (XmlNode node in nodeList)
             {
-                if (keyname == node.SelectSingleNode("UserName").InnerText)
+                if (UserName == node.SelectSingleNode("UserName").InnerText)
                 {
                     str = str + Unprotect(node.SelectSingleNode("UserPwd").InnerText) + "|" ;
                 }
@@ -148,7 +148,7 @@ public class XmlRW
         }
         return str;
     }
-    public string read3(string FileName , string UserName)
+    public string ReadUserSettings(string FileName , string UserName)
     {
         string str = "";
         XmlDocument xmlDocument = new XmlDocument();
@@ -230,22 +230,22 @@ public class XmlRW
         return str;
     }
 
-    public string WriteUpdateInfo(string FileName,string text,string text1)
+    public string WriteUpdateInfo(string FileName,string version,string download)
     {
         XmlDocument xmlDocument = new XmlDocument();
         xmlDocument.Load(FileName);
-        XmlNode ns = xmlDocument.SelectSingleNode("Update");
-        foreach (XmlNode node in ns)
+        XmlNode update = xmlDocument.SelectSingleNode("Update");
+        foreach (XmlNode entry in update)
         {
-            foreach (XmlNode node2 in node)
+            foreach (XmlNode field in entry)
             {
-                if (node2.Name == "Verson")
+                if (field.Name == "Verson")
                 {
-                    node2.InnerText = text;
+                    field.InnerText = version;
                 }
-                if (node2.Name == "DownLoad")
+                if (field.Name == "DownLoad")
                 {
-                    node2.InnerText = text1;
+                    field.InnerText = download;
                 }
             }
         }
@@ -257,16 +257,16 @@ public class XmlRW
     {
         XmlDocument xmlDocument = new XmlDocument();
         xmlDocument.Load(FileName);
-        XmlElement newChild = xmlDocument.CreateElement("UserName");
-        XmlNode node = xmlDocument.CreateTextNode(UserName);
-        XmlElement element2 = xmlDocument.CreateElement("UserPwd");
-        XmlNode node2 = xmlDocument.CreateTextNode(Protect(UserPassword));
-        XmlNode node3 = xmlDocument.CreateNode("element", "User", "");
-        node3.AppendChild(newChild);
-        node3.LastChild.AppendChild(node);
-        node3.AppendChild(element2);
-        node3.LastChild.AppendChild(node2);
-        xmlDocument.DocumentElement.AppendChild(node3);
+        XmlElement nameElement = xmlDocument.CreateElement("UserName");
+        XmlNode nameText = xmlDocument.CreateTextNode(UserName);
+        XmlElement passwordElement = xmlDocument.CreateElement("UserPwd");
+        XmlNode passwordText = xmlDocument.CreateTextNode(Protect(UserPassword));
+        XmlNode user = xmlDocument.CreateNode("element", "User", "");
+        user.AppendChild(nameElement);
+        user.LastChild.AppendChild(nameText);
+        user.AppendChild(passwordElement);
+        user.LastChild.AppendChild(passwordText);
+        xmlDocument.DocumentElement.AppendChild(user);
         xmlDocument.Save(FileName);
     }
 }

@@ -24,9 +24,9 @@ public class PartsTests
         xml.WriteXML(path, "10002", "b");
         xml.WriteXML(path, "10003", "c");
         Assert.Equal("10001|a|,10002|b|,10003|c|,", xml.ReadUsers(path));
-        Assert.Equal("b|", xml.read2(path, "10002"));
+        Assert.Equal("b|", xml.ReadPasswords(path, "10002"));
         Assert.DoesNotContain("<UserPwd>b</UserPwd>", File.ReadAllText(path));
-        Assert.Equal("old|", xml.read2(NewFile("<Users><User><UserName>10000</UserName><UserPwd>old</UserPwd></User></Users>"), "10000"));
+        Assert.Equal("old|", xml.ReadPasswords(NewFile("<Users><User><UserName>10000</UserName><UserPwd>old</UserPwd></User></Users>"), "10000"));
         Assert.True(xml.ChangeUserPassword(path, "10002", "x"));
         Assert.True(xml.UpdateUserPassword(path, "10003", "y"));
         Assert.False(xml.ChangeUserPassword(path, "99999", "z"));
@@ -42,12 +42,12 @@ public class PartsTests
             "buylv shaoji islueduo ziyuan jumin zhaorou chengchiid lmbi").Split(' ');
         string user = "<Users><User><UserName>10001</UserName><UserPwd>a</UserPwd>";
         string settings = string.Concat(names.Select((name, i) => "<" + name + ">" + i + "</" + name + ">"));
-        Assert.Equal(string.Join("|", names.Select((name, i) => i)), new XmlRW().read3(NewFile(user + settings + "</User></Users>"), "10001"));
+        Assert.Equal(string.Join("|", names.Select((name, i) => i)), new XmlRW().ReadUserSettings(NewFile(user + settings + "</User></Users>"), "10001"));
 
         try
         {
             File.WriteAllText(WindowTests.Config, user + "</User></Users>");
-            Assert.Equal("", new XmlRW().read3(WindowTests.Config, "10001"));
+            Assert.Equal("", new XmlRW().ReadUserSettings(WindowTests.Config, "10001"));
             Assert.False(File.Exists(WindowTests.Config));
         }
         finally
@@ -61,9 +61,9 @@ public class PartsTests
     {
         string path = NewFile("<Update><Soft><Verson>1.0</Verson><DownLoad>http://a/</DownLoad></Soft></Update>");
         XmlRW xml = new XmlRW();
-        Assert.Equal("1.0|http://a/", xml.read1(path));
+        Assert.Equal("1.0|http://a/", xml.ReadUpdateInfo(path));
         xml.WriteUpdateInfo(path, "2.0", "http://b/");
-        Assert.Equal("2.0|http://b/", xml.read1(path));
+        Assert.Equal("2.0|http://b/", xml.ReadUpdateInfo(path));
     }
 
     [Fact]

@@ -151,7 +151,7 @@ namespace WindowsFormsApplication1
             if (this.listBox1.SelectedItem != null)
             {
                 this.textBox1.Text = this.listBox1.SelectedItem.ToString();
-                this.textBox2.Text = this.xml.read2(this.configPath, this.textBox1.Text).Split('|')[0];
+                this.textBox2.Text = this.xml.ReadPasswords(this.configPath, this.textBox1.Text).Split('|')[0];
             }
         }
 
