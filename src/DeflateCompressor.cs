@@ -6,10 +6,10 @@ internal class DeflateCompressor
     public static byte[] Compress(byte[] data)
     {
         MemoryStream stream = new MemoryStream();
-        DeflateStream stream2 = new DeflateStream(stream, CompressionMode.Compress);
-        stream2.Write(data, 0, data.Length);
-        stream2.Flush();
-        stream2.Close();
+        DeflateStream deflate = new DeflateStream(stream, CompressionMode.Compress);
+        deflate.Write(data, 0, data.Length);
+        deflate.Flush();
+        deflate.Close();
         return stream.ToArray();
     }
 }

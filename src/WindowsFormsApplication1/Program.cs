@@ -16,10 +16,10 @@ namespace WindowsFormsApplication1
                 System.Net.WebRequest wReq = System.Net.WebRequest.Create(Url);
                 using (System.Net.WebResponse wResp = wReq.GetResponse())
                 {
-                    System.IO.Stream s = wResp.GetResponseStream();
+                    System.IO.Stream stream = wResp.GetResponseStream();
 
-                    System.IO.StreamReader sr = new System.IO.StreamReader(s, System.Text.Encoding.UTF8);
-                    return sr.ReadToEnd();
+                    System.IO.StreamReader reader = new System.IO.StreamReader(stream, System.Text.Encoding.UTF8);
+                    return reader.ReadToEnd();
                 }
             }
             catch
@@ -30,9 +30,9 @@ namespace WindowsFormsApplication1
         [STAThread]
         static void Main()
         {
-            string text = "11.0.0.0"; string text1 = getUrltoHtml("http://www.fansite.example/hongse/update.aspx");
+            string version = "11.0.0.0"; string siteVersion = getUrltoHtml("http://www.fansite.example/hongse/update.aspx");
 
-            if (text == text1)
+            if (version == siteVersion)
             {
                 LoginQQ.GmKey = "";
                 Application.EnableVisualStyles();
