@@ -8,7 +8,7 @@ internal class ByteBuffer
 
     public ByteBuffer()
     {
-        this.buffer = new byte[0x400];
+        this.buffer = new byte[DefaultCapacity];
         this.length = 0;
         this.position = 0;
         this.Reset();
@@ -16,7 +16,7 @@ internal class ByteBuffer
 
     public ByteBuffer(byte[] data)
     {
-        this.buffer = new byte[0x400];
+        this.buffer = new byte[DefaultCapacity];
         this.length = 0;
         this.position = 0;
         this.Reset();
@@ -66,7 +66,7 @@ internal class ByteBuffer
         {
             return 0;
         }
-        long num = (long)((((this.buffer[this.position] << 0x18) | (this.buffer[this.position + 1] << 0x10)) | (this.buffer[this.position + 2] << 8)) | this.buffer[this.position + 3]);
+        long num = (((this.buffer[this.position] << 0x18) | (this.buffer[this.position + 1] << 0x10)) | (this.buffer[this.position + 2] << 8)) | this.buffer[this.position + 3];
         this.position += 4;
         return num;
     }
