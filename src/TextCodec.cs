@@ -23,7 +23,7 @@ internal class TextCodec
         string str = "";
         while (num < text.Length)
         {
-            switch (text.Substring(num, (num + 1) - num))
+            switch (text.Substring(num, 1))
             {
                 case "a":
                     str += "Z";
@@ -296,39 +296,39 @@ internal class TextCodec
     public static string Base64Encode(byte[] data)
     {
         int index = 0;
-        int num2 = 0;
-        int num3 = 0;
+        int pad = 0;
+        int i = 0;
         string str = "";
         List<byte> list = new List<byte>();
         list.Add(0);
         list.Add(0);
         list.Add(0);
         list.Add(0);
-        int num4 = 0;
-        while (num4 < data.Length)
+        int offset = 0;
+        while (offset < data.Length)
         {
-            List<byte> list2 = new List<byte>();
-            list2.Add(0);
-            list2.Add(0);
-            list2.Add(0);
+            List<byte> chunk = new List<byte>();
+            chunk.Add(0);
+            chunk.Add(0);
+            chunk.Add(0);
             index = 0;
-            while ((index < 3) && (num4 < data.Length))
+            while ((index < 3) && (offset < data.Length))
             {
-                list2[index] = data[num4];
-                num4++;
+                chunk[index] = data[offset];
+                offset++;
                 index++;
             }
-            list[0] = (byte)((list2[0] & 0xfc) >> 2);
-            list[1] = (byte)(((list2[0] & 3) << 4) | (list2[1] >> 4));
-            list[2] = (byte)(((list2[1] & 15) << 2) | (list2[2] >> 6));
-            list[3] = (byte)(list2[2] & 0x3f);
-            for (num2 = index; num2 < 3; num2++)
+            list[0] = (byte)((chunk[0] & 0xfc) >> 2);
+            list[1] = (byte)(((chunk[0] & 3) << 4) | (chunk[1] >> 4));
+            list[2] = (byte)(((chunk[1] & 15) << 2) | (chunk[2] >> 6));
+            list[3] = (byte)(chunk[2] & 0x3f);
+            for (pad = index; pad < 3; pad++)
             {
-                list[(num2 + 1)] = 0x40;
+                list[(pad + 1)] = 0x40;
             }
-            for (num3 = 0; num3 < list.Count; num3++)
+            for (i = 0; i < list.Count; i++)
             {
-                str = str + "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789+/="[list[num3]];
+                str = str + Base64Chars[list[i]];
             }
         }
         return str;
@@ -348,26 +348,26 @@ internal class TextCodec
         list.Add(0);
         list.Add(0);
         list.Add(0);
-        List<byte> list2 = new List<byte>();
-        list2.Add(0);
-        list2.Add(0);
-        list2.Add(0);
+        List<byte> chunk = new List<byte>();
+        chunk.Add(0);
+        chunk.Add(0);
+        chunk.Add(0);
         for (int i = 0; i < text.Length; i += 4)
         {
             for (int j = 0; (j < 4) && ((i + j) < text.Length); j++)
             {
-                list[j] = (byte)"ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789+/=".IndexOf(text[i + j]);
+                list[j] = (byte)Base64Chars.IndexOf(text[i + j]);
             }
-            list2[0] = (byte)((list[0] << 2) + ((list[1] & 0x30) >> 4));
-            list2[1] = (byte)(((list[1] & 15) << 4) + ((list[2] & 60) >> 2));
-            list2[2] = (byte)(((list[2] & 3) << 6) + list[3]);
-            for (int k = 0; k < list2.Count; k++)
+            chunk[0] = (byte)((list[0] << 2) + ((list[1] & 0x30) >> 4));
+            chunk[1] = (byte)(((list[1] & 15) << 4) + ((list[2] & 60) >> 2));
+            chunk[2] = (byte)(((list[2] & 3) << 6) + list[3]);
+            for (int k = 0; k < chunk.Count; k++)
             {
                 if (list[k + 1] == 0x40)
                 {
                     break;
                 }
-                array.WriteByte(list2[k]);
+                array.WriteByte(chunk[k]);
             }
         }
         array.Position = 0;
