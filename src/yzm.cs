@@ -26,7 +26,6 @@ public class yzm : Form
 
     private void InitializeComponent()
     {
-        ComponentResourceManager manager = new ComponentResourceManager(typeof(yzm));
         this.pictureBox1 = new PictureBox();
         this.textBox1 = new TextBox();
         ((ISupportInitialize)this.pictureBox1).BeginInit();
@@ -82,7 +81,6 @@ public class yzm : Form
 
     private void textBox1_TextChanged(object sender, EventArgs e)
     {
-        string Text = (((TextBox)sender).Text).Trim();
         if (this.textBox1.Text.Length == 4)
         {
             this.SubmitCode();

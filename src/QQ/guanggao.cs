@@ -54,7 +54,6 @@ namespace QQ
         private void InitializeComponent()
         {
             this.components = new Container();
-            ComponentResourceManager manager = new ComponentResourceManager(typeof(guanggao));
             this.fadeTimer = new Timer(this.components);
             this.textBox1 = new TextBox();
             base.SuspendLayout();
@@ -110,7 +109,7 @@ namespace QQ
             }
             if (base.Opacity <= 1.0)
             {
-                base.Location = new Point(this.screenWidth - 300, this.screenHeight - System.Convert.ToInt32((double)(160.0 * base.Opacity)));
+                base.Location = new Point(this.screenWidth - 300, this.screenHeight - System.Convert.ToInt32(160.0 * base.Opacity));
             }
         }
     }
