@@ -72,11 +72,11 @@ public class yzm : Form
 
     public void ShowCaptchaImage()
     {
-        using (System.Drawing.Image image = System.Drawing.Image.FromStream(LoginQQ.s))
+        using (System.Drawing.Image image = System.Drawing.Image.FromStream(LoginQQ.captchaStream))
         {
             this.pictureBox1.Image = new Bitmap(image);
         }
-        LoginQQ.s.Close();
+        LoginQQ.captchaStream.Close();
     }
 
     private void textBox1_TextChanged(object sender, EventArgs e)
@@ -120,10 +120,10 @@ public class yzm : Form
 
     private void yzm_Load(object sender, EventArgs e)
     {
-        using (System.Drawing.Image image = System.Drawing.Image.FromStream(LoginQQ.s))
+        using (System.Drawing.Image image = System.Drawing.Image.FromStream(LoginQQ.captchaStream))
         {
             this.pictureBox1.Image = new Bitmap(image);
         }
-        LoginQQ.s.Close();
+        LoginQQ.captchaStream.Close();
     }
 }

@@ -14,7 +14,7 @@ namespace WindowsFormsApplication1
         public static string GmKey;
         public static string yzm;
         public static int lgtime;
-        public static Stream s;
+        public static Stream captchaStream;
         private IContainer components = null;
         private string configPath = Application.StartupPath + @"\X_config.xml";
         private XmlRW xml = new XmlRW();
@@ -175,7 +175,7 @@ namespace WindowsFormsApplication1
 
         private void button4_Click(object sender, EventArgs e)
         {
-            LoginQQ.s = new MemoryStream(new WebClient().DownloadData("http://captcha.qq.com/getimage?uin=" + this.textBox1.Text));
+            LoginQQ.captchaStream = new MemoryStream(new WebClient().DownloadData("http://captcha.qq.com/getimage?uin=" + this.textBox1.Text));
             LoginQQ.lgtime = 0;
             new global::yzm().Show();
             while (LoginQQ.lgtime < 400000)
