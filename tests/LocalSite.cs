@@ -8,7 +8,7 @@ using System.Threading;
 internal sealed class LocalSite : IDisposable
 {
     private readonly HttpListener listener = new HttpListener();
-    private readonly List<string> Requests = new List<string>();
+    private readonly List<string> requests = new List<string>();
     public readonly string Proxy;
 
     public LocalSite(Func<string, byte[]> answer)
@@ -28,7 +28,7 @@ internal sealed class LocalSite : IDisposable
                 {
                     HttpListenerContext context = this.listener.GetContext();
                     string url = context.Request.Url.PathAndQuery;
-                    lock (this.Requests) this.Requests.Add(url);
+                    lock (this.requests) this.requests.Add(url);
                     byte[] body = answer(url);
                     context.Response.OutputStream.Write(body, 0, body.Length);
                     context.Response.Close();
@@ -40,7 +40,7 @@ internal sealed class LocalSite : IDisposable
 
     public bool Saw(string url)
     {
-        lock (this.Requests) return this.Requests.Contains(url);
+        lock (this.requests) return this.requests.Contains(url);
     }
 
     public void Dispose()
