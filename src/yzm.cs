@@ -120,10 +120,6 @@ public class yzm : Form
 
     private void yzm_Load(object sender, EventArgs e)
     {
-        using (System.Drawing.Image image = System.Drawing.Image.FromStream(LoginQQ.captchaStream))
-        {
-            this.pictureBox1.Image = new Bitmap(image);
-        }
-        LoginQQ.captchaStream.Close();
+        this.ShowCaptchaImage();
     }
 }
